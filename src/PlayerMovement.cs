@@ -114,7 +114,7 @@ public class PlayerMovement : MonoBehaviour {
             }
             else
             {
-                transform.position += Vector3.down * JumpSpeed * Time.deltaTime;
+                transform.position += Vector3.down * FallSpeed * Time.deltaTime;
                 if (Mathf.Abs(transform.position.y - 1f) < 0.1f)
                 {
                     goingUp = true;
