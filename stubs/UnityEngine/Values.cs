@@ -151,7 +151,7 @@ namespace UnityEngine
     /// </summary>
     public class AnimationCurve
     {
-        public Keyframe[] keys;
+        private readonly Keyframe[] keys;
 
         public AnimationCurve(params Keyframe[] keys)
         {
