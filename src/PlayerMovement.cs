@@ -96,8 +96,8 @@ public class PlayerMovement : MonoBehaviour {
     }
 
     /// <summary>
-    /// Rises until y is within 0.1 of JumpDistance, then falls until within 0.1 of 1, and snaps to
-    /// y = 1. If a single frame's step jumps past either window, the motion carries on past it.
+    /// Rises until y is within 0.1 of JumpDistance or past it, then falls until within 0.1 of 1 or
+    /// below it, and snaps to y = 1.
     /// </summary>
     void Jump()
     {
@@ -107,7 +107,7 @@ public class PlayerMovement : MonoBehaviour {
             if (goingUp)
             {
                 transform.position += Vector3.up * JumpSpeed * Time.deltaTime;
-                if (Mathf.Abs(transform.position.y - JumpDistance) < 0.1f)
+                if (JumpDistance - transform.position.y < 0.1f)
                 {
                     goingUp = false;
                 }
@@ -115,7 +115,7 @@ public class PlayerMovement : MonoBehaviour {
             else
             {
                 transform.position += Vector3.down * FallSpeed * Time.deltaTime;
-                if (Mathf.Abs(transform.position.y - 1f) < 0.1f)
+                if (transform.position.y - 1f < 0.1f)
                 {
                     goingUp = true;
                     isGrounded = true;

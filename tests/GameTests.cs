@@ -118,6 +118,13 @@ public class GameTests
         }
         Assert.InRange(highest, 2.9f, 3.1f);
         Assert.Equal(1f, player.position.y);
+
+        // Steps of 0.6 up and 0.7 down jump past both 0.2 wide windows.
+        Player.JumpSpeed = 30;
+        Player.FallSpeed = 35;
+        Hold(KeyCode.Space, 0.02f);
+        Host.Run(1);
+        Assert.Equal(1f, player.position.y);
     }
 
     [Fact]
